@@ -1501,7 +1501,7 @@ namespace UChecklist {
 				using (Stream tempFile = File.OpenRead(tempFileName)) {
 					try {
 						Stream saveFile = File.Create(saveFileDialog.FileName);
-						BZip2.Compress(tempFile, saveFile, 2048);
+						BZip2.Compress(tempFile, saveFile, true, 2048);
 						MsgBox.Info(StringRes.S_INFO_SYNCOPY_SAVE);
 					}
 					catch (Exception) {
@@ -1539,7 +1539,7 @@ namespace UChecklist {
 				using (Stream tempFile = File.Create(tempFileName)) {
 					try {
 						Stream loadFile = File.OpenRead(openFileDialog.FileName);
-						BZip2.Decompress(loadFile, tempFile);
+						BZip2.Decompress(loadFile, tempFile, true);
 						itemList.Load(tempFileName);
 						// The refresh timer is stopped while the sync dialog works on the lists.
 						// Otherwise a tick would recompute check states, redraw, and save the

@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace UChecklist {
+	public class FormRegister : Form {
+		public bool Execute() { return false; }
+		public bool Execute(Item item) { return false; }
+		public bool Execute(Item[] items) { return false; }
+	}
+}
