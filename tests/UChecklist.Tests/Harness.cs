@@ -121,6 +121,20 @@ namespace UChecklist.Tests {
             return f => FindButton(f, button).PerformClick();
         }
 
+        /// <summary>
+        /// Answers a save or open file dialog with this file.
+        /// </summary>
+        public static Action<Form> ChooseFile(string path) {
+            return f => {
+                foreach (Control c in f.Controls) {
+                    ComboBox box = c as ComboBox;
+                    if (box != null && c.GetType() == typeof(ComboBox) && box.DropDownStyle == ComboBoxStyle.DropDown)
+                        box.Text = path;
+                }
+                (FindButton(f, "Save") ?? FindButton(f, "Open")).PerformClick();
+            };
+        }
+
         public static Button FindButton(Control parent, string text) {
             foreach (Control c in parent.Controls) {
                 Button b = c as Button;
