@@ -1690,6 +1690,8 @@ namespace UChecklist {
 			// again. The configuration is saved first.
 			allowClose = true;
 			this.PrepareForClose();
+			// The icon leaves the tray now, while the window system is still there to remove it.
+			notifyIcon.Visible = false;
 
 			this.Close();
 		}
