@@ -1017,6 +1017,7 @@ namespace UChecklist {
 			menuItemSortByTimeCreated.Checked = false;
 			menuItemSortByTimeModified.Checked = false;
 			menuItemSortByRemark.Checked = false;
+			tagsToolStripMenuItem.Checked = false;
 
 			// Only Text (column 0) and NextDeadline (column 1) have a column. Other sort keys
 			// leave -1, and no header gets an arrow.
@@ -1044,6 +1045,9 @@ namespace UChecklist {
 					break;
 				case SortBy.Remark:
 					menuItemSortByRemark.Checked = true;
+					break;
+				case SortBy.Tags:
+					tagsToolStripMenuItem.Checked = true;
 					break;
 			}
 			menuItemSortAsc.Checked = false;
@@ -1298,6 +1302,8 @@ namespace UChecklist {
 				Settings.CurSortBy = SortBy.TimeCreated;
 			else if (source == menuItemSortByTimeModified)
 				Settings.CurSortBy = SortBy.TimeModified;
+			else if (source == tagsToolStripMenuItem)
+				Settings.CurSortBy = SortBy.Tags;
 			else
 				Settings.CurSortBy = SortBy.Remark;
 
