@@ -922,6 +922,8 @@ namespace UChecklist {
 			// passes the filters simply drops out of the selection.
 			Item[] selItems = SelItems;
 			showList.Clear();
+			// A hover seen before the rebuild may point past the end or at another item now.
+			hoverItem = null;
 			Boolean f, passesTagFilter;
 
 			foreach (Item item in AppUtils.CurList) {

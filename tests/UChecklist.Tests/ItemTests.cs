@@ -167,6 +167,13 @@ namespace UChecklist.Tests {
             Control balloon = Harness.Get<Control>(Field<ToolTip>(form, "toolTipDetails"), "tooltip_window");
             Assert.True(balloon.Visible);
             Assert.StartsWith("low", balloon.Text);
+
+            // A hover seen before the list shrank reaches no row of the new list.
+            Call(listView, "OnItemMouseHover", new ListViewItemMouseHoverEventArgs(listView.Items[1]));
+            listView.SelectedIndices.Add(1);
+            Harness.Click(form, "menuItemArchive");
+            Call(listView, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 12, 0, 0));
+            Assert.False(AppUtils.CurList[0].IsChecked);
         }
 
         [Fact]
