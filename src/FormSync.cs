@@ -334,6 +334,8 @@ namespace UChecklist {
 			}
 			details = (List<SyncDetail>)e.Result;
 			Int32[] counts = new Int32[3];
+			// Without BeginUpdate Mono lays the list out again for every row added.
+			listViewDetails.BeginUpdate();
 			foreach (SyncDetail detail in details) {
 				counts[(Int32)detail.SyncAction]++;
 				Item item = detail.NewItem ?? detail.OrginalItem;
@@ -341,6 +343,7 @@ namespace UChecklist {
 				row.SubItems.Add(item.Text);
 				row.Checked = detail.DoSync;
 			}
+			listViewDetails.EndUpdate();
 			labelNew.Text = StringRes.S_SYNC_NEW_FOUND + " " + counts[(Int32)SyncAction.Add];
 			labelUpdated.Text = StringRes.S_SYNC_UPDATED_FOUND + " " + counts[(Int32)SyncAction.Update];
 			labelExtra.Text = StringRes.S_SYNC_EXTRA_FOUND + " " + counts[(Int32)SyncAction.Delete];

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace UChecklist.Tests {
     public class SyncTests {
-        static readonly string SynFile = Path.Combine(Path.GetTempPath(), "uchecklist-tests-sync.syn");
+        static readonly string SynFile = Path.GetDirectoryName(Harness.DataHome) + ".syn";
 
         static void MakeSynCopy(FormMain form) {
             File.Delete(SynFile);
