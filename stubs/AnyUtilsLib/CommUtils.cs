@@ -1,4 +1,5 @@
 // Stand-in for CommUtils of the maker's utility library (AnyUtilsLib), which is not served.
+using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -42,16 +43,23 @@ namespace AnyUtilsLib {
         }
 
         /// <summary>
-        /// Opens a file with the desktop's program for it.
+        /// Opens a file with the desktop's program for it: through the shell on Windows, through
+        /// xdg-open elsewhere, since Mono hands neither a document nor a URL to the desktop.
         /// </summary>
         public static void OpenFile(string path) {
             if ( !File.Exists(path) )
                 throw new FileNotFoundException("File not found.", path);
-            Process.Start(path);
+            if ( Environment.OSVersion.Platform == PlatformID.Win32NT )
+                Process.Start(path);
+            else
+                Process.Start("xdg-open", "\"" + path + "\"");
         }
 
         public static void OpenWebPage(string url) {
-            Process.Start(url);
+            if ( Environment.OSVersion.Platform == PlatformID.Win32NT )
+                Process.Start(url);
+            else
+                Process.Start("xdg-open", "\"" + url + "\"");
         }
     }
 }

@@ -88,6 +88,40 @@ namespace UChecklist.Tests {
             }
         }
 
+        /// <summary>
+        /// Help > User manual and Visit website hand the file beside the exe and the URL to the
+        /// desktop's opener: a recording xdg-open put first on PATH. An error box fails the test.
+        /// </summary>
+        [Fact]
+        public void HelpOpensThroughDesktopOpener() {
+            FormMain form = Harness.StartClean();
+            string bin = Path.Combine(Harness.DataHome, "bin"), record = Path.Combine(bin, "opened");
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$@\" >> " + record + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try {
+                string error = null;
+                form.BeginInvoke(new Action(() => {
+                    foreach (Form f in Application.OpenForms)
+                        if (f.Modal) { error = Harness.MessageText(f); f.Close(); return; }
+                }));
+                Harness.Click(form, "menuItemManual");
+                Harness.Click(form, "menuItemWebsite");
+                Application.DoEvents();
+                Assert.Null(error);
+                for (int i = 0; i < 200 && (!File.Exists(record) || File.ReadAllLines(record).Length < 2); i++)
+                    System.Threading.Thread.Sleep(50);
+                string[] opened = File.ReadAllLines(record);
+                Assert.Contains(AppUtils.HELP_FILE, opened);
+                Assert.Contains("http://www.todo-tool.example/", opened);
+            }
+            finally {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+        }
+
         [Fact]
         public void TrayCloseAndSessionEndSave() {
             FormMain form = Harness.StartClean();
