@@ -13,8 +13,8 @@ namespace UpdateServer {
     public static class Program {
         static void Main(string[] args) {
             Start(args[0], args.Length > 1 ? int.Parse(args[1]) : 8080);
-            Console.WriteLine("Serving " + args[0] + "; press Enter to stop.");
-            Console.ReadLine();
+            Console.WriteLine("Serving " + args[0] + "; Ctrl+C stops it.");
+            Thread.Sleep(Timeout.Infinite);
         }
 
         /// <summary>
