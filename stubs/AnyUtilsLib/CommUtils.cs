@@ -43,18 +43,18 @@ namespace AnyUtilsLib {
         }
 
         /// <summary>
-        /// Opens a file with the desktop's program for it: through the shell on Windows, through
-        /// xdg-open elsewhere, since Mono hands neither a document nor a URL to the desktop.
+        /// Opens a file with the desktop's program for it.
         /// </summary>
         public static void OpenFile(string path) {
             if ( !File.Exists(path) )
                 throw new FileNotFoundException("File not found.", path);
-            if ( Environment.OSVersion.Platform == PlatformID.Win32NT )
-                Process.Start(path);
-            else
-                Process.Start("xdg-open", "\"" + path + "\"");
+            OpenWebPage(path);
         }
 
+        /// <summary>
+        /// Hands a URL or a path to the desktop's opener: the shell on Windows, xdg-open elsewhere,
+        /// since Mono hands neither a document nor a URL to the desktop.
+        /// </summary>
         public static void OpenWebPage(string url) {
             if ( Environment.OSVersion.Platform == PlatformID.Win32NT )
                 Process.Start(url);
