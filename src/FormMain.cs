@@ -1765,7 +1765,7 @@ namespace UChecklist {
 		protected override void WndProc(ref Message m) {
 			base.WndProc(ref m);
 			// This message brings the form back from the tray.
-			if (m.Msg == 37269) {
+			if (m.Msg == SingleApp.WM_CALLBACK) {
 				this.RestoreForm();
 			}
 			else if (m.Msg == (Int32)WinMsgs.WM_QUERYENDSESSION) {

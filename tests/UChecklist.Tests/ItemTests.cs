@@ -77,7 +77,7 @@ namespace UChecklist.Tests {
             var texts = Harness.Answer(Harness.Press("No"));
             Harness.Click(form, "menuItemNew");
             Assert.Equal(AppUtils.UNREG_ITEM_LIMIT, AppUtils.CurList.Count + AppUtils.HstList.Count);
-            Assert.Contains("more than 50 items", texts[0]);
+            Assert.Contains("more than " + AppUtils.UNREG_ITEM_LIMIT + " items", texts[0]);
             Assert.Single(Application.OpenForms);
         }
 

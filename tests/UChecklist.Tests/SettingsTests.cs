@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
+using AnyUtilsLib;
 using Microsoft.Win32;
 using Xunit;
 
@@ -129,7 +130,7 @@ namespace UChecklist.Tests {
             Assert.False(form.Visible);
             Assert.False(form.IsDisposed);
             AppUtils.CurList.Add(Harness.NewItem("Kept at session end"));
-            Message m = Message.Create(form.Handle, 0x11, IntPtr.Zero, IntPtr.Zero);
+            Message m = Message.Create(form.Handle, (int)WinMsgs.WM_QUERYENDSESSION, IntPtr.Zero, IntPtr.Zero);
             object[] args = { m };
             typeof(FormMain).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
             Assert.Equal((IntPtr)1, ((Message)args[0]).Result);
