@@ -519,9 +519,7 @@ namespace UChecklist {
         /// <returns></returns>
         bool IsARecurringDeadline(DateTime deadline) {
             DayOfWeek day = this.Deadline.DayOfWeek;
-            // Despite the name, this holds the day of the month of the stored deadline, not a day
-            // of the year.
-            int dyear = this.Deadline.Day;
+            int dayOfMonth = this.Deadline.Day;
             int month = this.Deadline.Month;
             // get number of days of the month of the input date
             int maxDayOfMonth = DateTime.DaysInMonth(deadline.Year, deadline.Month);
@@ -538,16 +536,16 @@ namespace UChecklist {
                 // instead. For example, a deadline on the 31st recurs on 30 April and on 28 or 29
                 // February.
                 return 
-                    dyear == deadline.Day || 
-                    (dyear > deadline.Day && deadline.Day == maxDayOfMonth);
+                    dayOfMonth == deadline.Day || 
+                    (dayOfMonth > deadline.Day && deadline.Day == maxDayOfMonth);
                 
             case DeadlineMode.RecurYearly:
                 // The month must match, and the same end-of-month rule applies. For example, a 29
                 // February deadline recurs on 28 February in non-leap years.
                 return 
                     month == deadline.Month &&
-                    (dyear == deadline.Day ||
-                     (dyear > deadline.Day && deadline.Day == maxDayOfMonth));
+                    (dayOfMonth == deadline.Day ||
+                     (dayOfMonth > deadline.Day && deadline.Day == maxDayOfMonth));
                 
             default:
                 // Called only for recurring modes. None and Fixed end up here.
