@@ -338,7 +338,7 @@ namespace UChecklist {
 			listViewDetails.BeginUpdate();
 			foreach (SyncDetail detail in details) {
 				counts[(Int32)detail.SyncAction]++;
-				Item item = detail.NewItem ?? detail.OrginalItem;
+				Item item = detail.NewItem ?? detail.OriginalItem;
 				ListViewItem row = listViewDetails.Items.Add(SyncDetail.SyncActionToStr(detail.SyncAction));
 				row.SubItems.Add(item.Text);
 				row.Checked = detail.DoSync;
@@ -374,7 +374,7 @@ namespace UChecklist {
 							}
 							break;
 						case SyncAction.Update:
-							Item item = detail.OrginalItem;
+							Item item = detail.OriginalItem;
 							Boolean wasArchived = item.IsArchived;
 							item.SyncFrom(detail.NewItem);
 							if (item.IsArchived != wasArchived) {
@@ -384,8 +384,8 @@ namespace UChecklist {
 							updated++;
 							break;
 						case SyncAction.Delete:
-							AppUtils.CurList.Remove(detail.OrginalItem);
-							AppUtils.HstList.Remove(detail.OrginalItem);
+							AppUtils.CurList.Remove(detail.OriginalItem);
+							AppUtils.HstList.Remove(detail.OriginalItem);
 							deleted++;
 							break;
 					}

@@ -6,15 +6,15 @@ namespace UChecklist
     /// </summary>
     public class SyncDetail
     {
-        private Item orignalItem;
+        private Item originalItem;
         /// <summary>
         /// Reads as null for Add even when an item was passed in, since an added item has no
         /// earlier version.
         /// </summary>
-        public Item OrginalItem
+        public Item OriginalItem
         {
-            get { return syncAction == SyncAction.Add ? null : orignalItem; }
-            set { orignalItem = value; }
+            get { return syncAction == SyncAction.Add ? null : originalItem; }
+            set { originalItem = value; }
         }
 
         private SyncAction syncAction;
@@ -47,7 +47,7 @@ namespace UChecklist
             Item newItem,
             bool doSync)
         {
-            this.orignalItem = originalItem;
+            this.originalItem = originalItem;
             this.syncAction = action;
             this.newItem = newItem;
             this.doSync = doSync;
