@@ -924,17 +924,17 @@ namespace UChecklist {
 			showList.Clear();
 			// A hover seen before the rebuild may point past the end or at another item now.
 			hoverItem = null;
-			Boolean f, passesTagFilter;
+			Boolean fitsViewMode, passesTagFilter;
 
 			foreach (Item item in AppUtils.CurList) {
 				// An item is shown only if it fits the view mode and passes the tag filter. The
 				// filter passes when it is ignored, when the item shares a tag with it, or when
 				// the item has no tags and ShowNoTag is set.
-				f = (Settings.ViewMode == ViewMode.Both || (Settings.ViewMode == ViewMode.NonRecurring && !item.IsRecurring) ||
+				fitsViewMode = (Settings.ViewMode == ViewMode.Both || (Settings.ViewMode == ViewMode.NonRecurring && !item.IsRecurring) ||
 					(Settings.ViewMode == ViewMode.Recurring && item.IsRecurring));
 				passesTagFilter = Settings.IgnoreTagFilter || item.HasOneTagIn(Settings.TagFilter) ||
 					(Settings.ShowNoTag && item.Tags.Length == 0);
-				if (f && passesTagFilter) //only add it when it fits the viewmode and filter
+				if (fitsViewMode && passesTagFilter) //only add it when it fits the viewmode and filter
 					showList.Add(item);
 			}
 			try {
@@ -979,16 +979,16 @@ namespace UChecklist {
 
 				// Arrays are compared by reference and in order, so the same items in a different
 				// order count as a change.
-				Boolean f = true;
-				if (selItems.Length != value.Length) f = false;
+				Boolean unchanged = true;
+				if (selItems.Length != value.Length) unchanged = false;
 				else {
 					for (Int32 i = 0; i < selItems.Length; i++)
 						if (selItems[i] != value[i]) {
-							f = false;
+							unchanged = false;
 							break;
 						}
 				}
-				if (f) return;
+				if (unchanged) return;
 				//aanpassen als het niet hetzelfde is!
 				listView.SelectedIndices.Clear();
 
