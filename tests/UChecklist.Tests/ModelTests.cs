@@ -5,7 +5,7 @@ using Xunit;
 
 namespace UChecklist.Tests {
     /// <summary>
-    /// The rules of Item and ItemList that the jobs rest on, and the configuration they live in.
+    /// The rules of Item and ItemList, and the configuration they live in.
     /// </summary>
     public class ModelTests {
         static readonly DateTime Now = DateTime.Now;
